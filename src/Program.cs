@@ -23,7 +23,7 @@ namespace XtuUiLauncher
                 string uiPath = Path.Combine(baseDir, "PerfTune.exe");
 
                 var tuningUiSi = new ProcessStartInfo(
-                    string.Format("\"{0}\"", uiPath),
+                    uiPath,
                     string.Join(" ", args.Where(a => a != null).Select(v => v.Contains(' ') ? string.Format("\"{0}\"", v) : v).ToArray()));
 
                 tuningUiProcess = Process.Start(tuningUiSi);
@@ -53,8 +53,6 @@ namespace XtuUiLauncher
 
                 Log.LogInformation("Starting the XTU UI");
 
-                ThreadPool.QueueUserWorkItem(ctx => LaunchXtuUi(args));
-
                 using (var hackForm = new System.Windows.Forms.Form
                 {
                     FormBorderStyle = System.Windows.Forms.FormBorderStyle.None,
@@ -63,6 +61,7 @@ namespace XtuUiLauncher
                     Size = new System.Drawing.Size(1, 1),
                 })
                 {
+                    hackForm.Shown += (sender, e) => ThreadPool.QueueUserWorkItem(ctx => LaunchXtuUi(args));
                     System.Windows.Forms.Application.Run(hackForm);
                 }
 
