@@ -41,10 +41,11 @@ namespace XtuUiLauncher
 
                 if (launchTopMost)
                 {
-                    NativeMethods.SetWindowTopMost(process.Handle);
+                    NativeMethods.SetWindowTopMost(process.MainWindowHandle);
                 }
 
                 pid = process.Id;
+                process.Dispose();
 
                 Log.LogInformation(@"Process shelled - PID: {0}", pid);
                 return true;
